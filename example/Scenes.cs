@@ -187,8 +187,7 @@ public static class Scenes
         var bugBallCore = Make("Ball", 0, 0, bugBall.transform, "ball");
         Box<BoxCollider>(bugBallCore, 0.4f, 0.4f);
         bugBallCore.AddComponent<CannonBallScript>();
-        var plugLeft = Make("Bug Plug", 0, 0, null, "Plug");
-        Box<BoxCollider>(plugLeft, 0.5f, 0.5f);
+        var plugLeft = Make("Bug Plug", 0, 0);
         plugLeft.AddComponent<PlugScript>();
         var plugbug = Make("Plugbug", 47, 1);
         Box<BoxCollider>(plugbug, 1, 1);
@@ -203,7 +202,8 @@ public static class Scenes
         death.Player = zappi;
         death.respawn = spawn.transform;
 
-        var swingPlug = Make("Swing Plug", 58, 6, null, "SwingPlug");
+        // High enough that only a jump brings Zappi within reach, so that it hangs above the ground.
+        var swingPlug = Make("Swing Plug", 58, 9, null, "SwingPlug");
         Box<BoxCollider>(swingPlug, 1, 1);
         Make("Anchor", 0, -1, swingPlug.transform);
         Box<BoxCollider>(Make("Plug", 63, 5, null, "Plug"), 0.5f, 0.5f).gameObject.AddComponent<PlugScript>();

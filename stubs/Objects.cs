@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
         internal bool destroyed;
 
         static bool Gone(Object o) => o is null || o.destroyed;
@@ -96,6 +96,7 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 
