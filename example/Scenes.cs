@@ -74,16 +74,17 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The level runs along the ground (top at y 0) from x -5 to 90: a block, Spawn at 0, then the
-    /// dialogue, the one-way platform, the mover, the moving block, the checkpoint, a wall, the
-    /// heart, the cannon, the nugget between two walls, the plugbug, the deathbox, the swing plug,
-    /// the plug, the battery under two locks and the door.
+    /// The level runs along the ground (top at y 0) from x -40 to 90. Left of Spawn (x 0) are the
+    /// cable's places: a block, the door, the battery under two locks, the plug and the swing plug.
+    /// Right of it: the dialogue, the one-way platform, the mover, the moving block, the
+    /// checkpoint, a wall, the heart, the cannon, the nugget between two walls, the plugbug and the
+    /// deathbox.
     /// </summary>
     static void Level()
     {
         var spawn = Make("Spawn", 0, 1);
-        Box<BoxCollider>(Make("Ground", 42.5f, -1), 95, 2, false).gameObject.layer = GroundLayer;
-        Box<BoxCollider>(Make("Block", -4, 1), 1, 2, false);
+        Box<BoxCollider>(Make("Ground", 25, -1), 130, 2, false).gameObject.layer = GroundLayer;
+        Box<BoxCollider>(Make("Block", -37, 1), 1, 2, false);
 
         var canvas = Make("Canvas", 0, 0);
         var textbox = Make("Textbox", 0, -3, canvas.transform).AddComponent<Text>();
@@ -203,16 +204,16 @@ public static class Scenes
         death.respawn = spawn.transform;
 
         // High enough that only a jump brings Zappi within reach, so that it hangs above the ground.
-        var swingPlug = Make("Swing Plug", 58, 9, null, "SwingPlug");
+        var swingPlug = Make("Swing Plug", -16, 9, null, "SwingPlug");
         Box<BoxCollider>(swingPlug, 1, 1);
         Make("Anchor", 0, -1, swingPlug.transform);
-        Box<BoxCollider>(Make("Plug", 63, 5, null, "Plug"), 0.5f, 0.5f).gameObject.AddComponent<PlugScript>();
+        Box<BoxCollider>(Make("Plug", -23, 5, null, "Plug"), 0.5f, 0.5f).gameObject.AddComponent<PlugScript>();
 
-        Box<BoxCollider>(Make("Battery", 68, 1.5f), 3, 3).gameObject.AddComponent<Battery>();
-        Box<BoxCollider>(Make("Lock 1", 66, 5, null, "Lock"), 0.5f, 0.5f);
-        Box<BoxCollider>(Make("Lock 2", 70, 5, null, "Lock"), 0.5f, 0.5f);
+        Box<BoxCollider>(Make("Battery", -30, 1.5f), 3, 3).gameObject.AddComponent<Battery>();
+        Box<BoxCollider>(Make("Lock 1", -32, 5, null, "Lock"), 0.5f, 0.5f);
+        Box<BoxCollider>(Make("Lock 2", -28, 5, null, "Lock"), 0.5f, 0.5f);
         player.plugCount = 2;
-        var door = Make("Door", 73, 1.5f, null, "Door");
+        var door = Make("Door", -34, 1.5f, null, "Door");
         Box<BoxCollider>(door, 1, 3);
         door.AddComponent<Animator>();
         door.AddComponent<DoorScript>();
@@ -222,6 +223,6 @@ public static class Scenes
         clicks.cam = camera.GetComponent<Camera>();
         clicks.Player = zappi;
         clicks.Cursor = tailUI;
-        Box<BoxCollider>(Make("Sign", 76, 1.5f), 1, 1).gameObject.AddComponent<Interactables>();
+        Box<BoxCollider>(Make("Sign", -9, 1.5f), 1, 1).gameObject.AddComponent<Interactables>();
     }
 }

@@ -13,20 +13,20 @@ public class LevelTests
     [Fact]
     public void ArrowsWalkAndTurnShiftRunsAndBlocksStop()
     {
-        var p = Level();
+        var p = Level(-33);
         Do("hold RightArrow 25");
-        Assert.Equal(2f, p.transform.position.x, 3);
+        Assert.Equal(-31f, p.transform.position.x, 3);
         Assert.True(p.transform.rotation == Quaternion.Euler(0, 0, 0) && p.anims.GetBool("Walking") && !p.anims.GetBool("Idle"));
         Do("wait 1");
         Assert.True(p.anims.GetBool("Idle") && !p.anims.GetBool("Walking"));
         Do("hold LeftArrow+LeftShift 12");
         Assert.Equal((8f, 2f), (p.MoveSpeed, p.anims.speed));
-        Assert.Equal(2 - 4 * Host.Step - 11 * 8 * Host.Step, p.transform.position.x, 3);
+        Assert.Equal(-31 - 4 * Host.Step - 11 * 8 * Host.Step, p.transform.position.x, 3);
         Assert.True(p.transform.rotation == Quaternion.Euler(0, 180, 0));
         Do("wait 1");
         Assert.Equal((4f, 1f), (p.MoveSpeed, p.anims.speed));
         Do("hold LeftArrow 150");
-        Assert.Equal(-3f, p.transform.position.x, 1);
+        Assert.Equal(-36f, p.transform.position.x, 1);
     }
 
     [Fact]
@@ -228,7 +228,7 @@ public class LevelTests
     [Fact]
     public void BatteryHoldsOnlyInItsZone()
     {
-        var p = Level(65.5f);
+        var p = Level(-32.5f);
         Do("hold RightArrow 10");
         Assert.True(p.battery);
         Do("hold LeftArrow 20");
@@ -238,27 +238,27 @@ public class LevelTests
     [Fact]
     public void ClickingAPlugPullsZappiBesideIt()
     {
-        var p = Level(60);
-        Do("mouse 62 3");
-        Assert.Equal(62f, p.TailEnd.transform.position.x, 2);
+        var p = Level(-25);
+        Do("mouse -22 3");
+        Assert.Equal(-22f, p.TailEnd.transform.position.x, 2);
         Assert.Equal(3f, p.TailEnd.transform.position.y, 2);
-        Do("click 63 5");
+        Do("click -23 5");
         Assert.True(p.Grapple.activeSelf && !p.CableStart.gameObject.activeSelf);
         float clicked = Time.time;
         while (p.Grapple.activeSelf && Time.time < clicked + 1) Host.Frame();
         Assert.Equal(0.5f, Time.time - clicked, 1);
-        Assert.Equal(new Vector3(63 - 0.104f, 5 - 1.6f, 0), p.transform.position);
+        Assert.Equal(new Vector3(-23 - 0.104f, 5 - 1.6f, 0), p.transform.position);
         Assert.True(p.CableStart.gameObject.activeSelf);
     }
 
     [Fact]
     public void ASwingPlugInReachHangsZappiFromARopeUntilAClick()
     {
-        var p = Level(58);
-        Do("click 58 9");
+        var p = Level(-16);
+        Do("click -16 9");
         Assert.True(p.transform.parent == null && Gone("Rope"));
         Do("hold Space 30");
-        Do("click 58 9");
+        Do("click -16 9");
         Assert.False(p.controller.enabled);
         Assert.Equal("Joint 19", p.transform.parent.name);
         float hung = p.transform.position.x;
@@ -266,7 +266,7 @@ public class LevelTests
         Assert.True(p.transform.position.x > hung);
         hung = p.transform.position.x;
         Host.Held.Add(KeyCode.RightArrow);
-        Do("click 50 9");
+        Do("click -8 9");
         Assert.True(p.controller.enabled && p.transform.parent == null);
         Assert.InRange(p.transform.position.x - hung, 4, 4.1f);
         Do("wait 1");
@@ -276,26 +276,26 @@ public class LevelTests
     [Fact]
     public void UnlockingBothLocksOpensTheDoorToSceneTwo()
     {
-        var p = Level(68);
+        var p = Level(-30);
         Do("wait 1");
-        Do("click 66 5");
+        Do("click -32 5");
         Seconds(0.6f);
         Assert.True(Gone("Lock 1") && p.plugCount == 1 && !Get<DoorScript>("Door").isOpen);
-        Do("click 70 5");
+        Do("click -28 5");
         Seconds(0.6f);
         Assert.True(Gone("Lock 2") && Get<DoorScript>("Door").isOpen && Get<Animator>("Door").GetBool("Open"));
-        Do("click 73 1.5");
+        Do("click -34 1.5");
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
     }
 
     [Fact]
     public void WithoutBatteryALockStaysAndAClosedDoorOnlySaysSo()
     {
-        var p = Level(60);
-        Do("click 66 5");
+        var p = Level(-23);
+        Do("click -32 5");
         Seconds(0.6f);
         Assert.True(!Gone("Lock 1") && p.plugCount == 2);
-        Do("click 73 1.5");
+        Do("click -34 1.5");
         Do("wait 1");
         Assert.Equal(new[] { "working", "False" }, Host.Logs);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
