@@ -59,7 +59,8 @@ public static class Program
                     Host.Mouse = Camera.main.WorldToScreenPoint(point);
                     if (words[0] == "click") Host.Held.Add(KeyCode.Mouse0);
                     Frames(1);
-                    Host.Held.Remove(KeyCode.Mouse0);
+                    // A click is pressed for one frame and let go in the next.
+                    if (Host.Held.Remove(KeyCode.Mouse0)) Frames(1);
                     return null;
                 case "start" when words.Length == 1 && buttons != null:
                     buttons.LoadGame();

@@ -264,9 +264,9 @@ public class LevelTests
         float hung = p.transform.position.x;
         Do("hold RightArrow 10");
         Assert.True(p.transform.position.x > hung);
+        Do("mouse -8 9");
         hung = p.transform.position.x;
-        Host.Held.Add(KeyCode.RightArrow);
-        Do("click -8 9");
+        Do("hold RightArrow+Mouse0 1");
         Assert.True(p.controller.enabled && p.transform.parent == null);
         Assert.InRange(p.transform.position.x - hung, 4, 4.1f);
         Do("wait 1");
