@@ -27,6 +27,8 @@ public static class Program
         }
     }
 
+    static Main_Menu Menu => GameObject.Find("Main Menu")?.GetComponent<Main_Menu>();
+
     static void Frames(int count)
     {
         for (int i = 0; i < count && !Host.QuitCalled; i++) Host.Frame();
@@ -39,7 +41,7 @@ public static class Program
     {
         try
         {
-            var menu = GameObject.Find("Main Menu")?.GetComponent<Main_Menu>();
+            var menu = Menu;
             var buttons = GameObject.Find("Buttons")?.GetComponent<buttonScript>();
             switch (words[0])
             {
@@ -102,7 +104,7 @@ public static class Program
     {
         var scene = SceneManager.GetActiveScene();
         string head = $"t={Time.time:0.00}s scene {scene.buildIndex} {scene.name}";
-        var menu = GameObject.Find("Main Menu")?.GetComponent<Main_Menu>();
+        var menu = Menu;
         if (menu != null)
         {
             menu.Music.GetFloat("Volume", out float music);

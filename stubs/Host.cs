@@ -82,11 +82,11 @@ namespace UnityEngine
             before = now;
             now = new HashSet<KeyCode>(Held);
 
-            var fresh = Scripts();
+            var fresh = InPlay<MonoBehaviour>();
             foreach (var c in fresh.Where(c => c.stage == 0)) { c.stage = 1; Send(c, "Awake"); }
             foreach (var c in fresh.Where(c => c.stage == 1 && c.enabled)) { c.stage = 2; Send(c, "Start"); }
-            foreach (var c in Scripts().Where(c => c.stage == 2 && c.enabled)) Send(c, "FixedUpdate");
-            foreach (var c in Scripts().Where(c => c.stage == 2 && c.enabled)) Send(c, "Update");
+            foreach (var c in InPlay<MonoBehaviour>().Where(c => c.stage == 2 && c.enabled)) Send(c, "FixedUpdate");
+            foreach (var c in InPlay<MonoBehaviour>().Where(c => c.stage == 2 && c.enabled)) Send(c, "Update");
 
             Physics.Simulate();
 
@@ -115,8 +115,8 @@ namespace UnityEngine
             if (loading != null) { loading.isDone = true; loading.progress = 1; loading = null; }
         }
 
-        static List<MonoBehaviour> Scripts() =>
-            objects.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        /// <summary>The components of that type on the objects in play.</summary>
+        internal static List<T> InPlay<T>() => objects.Where(g => g.InPlay).SelectMany(g => g.components.OfType<T>()).ToList();
 
         static void Kill(GameObject g)
         {

@@ -57,6 +57,9 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
+        /// <summary>Seen by the loop, Find and physics: active, and in the scene rather than a prefab.</summary>
+        internal bool InPlay => inScene && activeInHierarchy;
+
         public void SetActive(bool value) => activeSelf = value;
 
         public T AddComponent<T>() where T : Component, new()
@@ -70,7 +73,7 @@ namespace UnityEngine
 
         /// <summary>The first active object of the scene with that name.</summary>
         public static GameObject Find(string name) =>
-            Host.objects.FirstOrDefault(g => g.inScene && g.activeInHierarchy && g.name == name);
+            Host.objects.FirstOrDefault(g => g.InPlay && g.name == name);
 
         internal GameObject Copy(Transform parent)
         {

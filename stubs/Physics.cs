@@ -17,7 +17,7 @@ namespace UnityEngine
         internal Vector3 Max(Vector3 shift) => transform.position + center + size / 2 + shift;
 
         /// <summary>Off, or on an object whose body or controller doesn't detect collisions: no contact.</summary>
-        internal bool Live => enabled && !destroyed && gameObject.inScene && gameObject.activeInHierarchy
+        internal bool Live => enabled && !destroyed && gameObject.InPlay
             && (GetComponent<Rigidbody>()?.detectCollisions ?? true) && (GetComponent<CharacterController>()?.detectCollisions ?? true);
 
         internal bool Overlaps(Collider other, Vector3 shift)
@@ -101,7 +101,7 @@ namespace UnityEngine
     {
         internal static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        internal static List<Collider> Colliders() => Host.objects.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live).ToList();
+        internal static List<Collider> Colliders() => Host.InPlay<Collider>().Where(c => c.Live).ToList();
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) =>
             Raycast(new Ray(origin, direction), out hitInfo, float.PositiveInfinity);
@@ -148,7 +148,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Simulate()
         {
-            foreach (var body in Host.objects.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
+            foreach (var body in Host.InPlay<Rigidbody>())
                 body.transform.position += body.velocity * Time.deltaTime;
 
             var live = Colliders();
@@ -180,8 +180,7 @@ namespace UnityEngine
         public float orthographicSize = 5;
 
         /// <summary>The enabled camera on the active object tagged "MainCamera".</summary>
-        public static Camera main => Host.objects.Where(g => g.inScene && g.activeInHierarchy && g.tag == "MainCamera")
-            .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+        public static Camera main => Host.InPlay<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
 
         float Height => 2 * orthographicSize;
         float Width => Height * Screen.width / Screen.height;
