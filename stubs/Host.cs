@@ -28,7 +28,8 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<GameObject> doomed = new List<GameObject>();
         internal static HashSet<KeyCode> before = new HashSet<KeyCode>(), now = new HashSet<KeyCode>();
-        internal static int scene, pending = -1, frame;
+        internal static readonly Queue<int> pending = new Queue<int>();
+        internal static int scene, frame;
         internal static double time;
         internal static AsyncOperation loading;
 
@@ -48,7 +49,7 @@ namespace UnityEngine
             foreach (var g in objects.ToList()) Kill(g);
             doomed.Clear();
             routines.Clear();
-            pending = -1;
+            pending.Clear();
             loading = null;
             Physics.touching.Clear();
             Held.Clear();
@@ -99,10 +100,9 @@ namespace UnityEngine
             foreach (var g in doomed.ToList()) Kill(g);
             doomed.Clear();
 
-            if (pending >= 0)
+            if (pending.Count > 0)
             {
-                int index = pending;
-                pending = -1;
+                int index = pending.Dequeue();
                 foreach (var g in objects.Where(g => g.transform.parent is null && !g.kept).ToList()) Kill(g);
                 Load(index);
             }
@@ -192,6 +192,7 @@ namespace UnityEngine
         public static Vector3 mousePosition => Host.Mouse;
 
         static bool Held(KeyCode key) => Host.now.Contains(key);
+        public static bool GetKey(KeyCode key) => Held(key);
         public static bool GetKeyDown(KeyCode key) => Held(key) && !Host.before.Contains(key);
         public static bool GetKeyUp(KeyCode key) => !Held(key) && Host.before.Contains(key);
 
@@ -258,12 +259,12 @@ namespace UnityEngine.SceneManagement
         public string name;
     }
 
-    /// <summary>Loads take effect at the end of the frame; the last one asked for wins.</summary>
+    /// <summary>Each load asked for is carried out at the end of a frame, one a frame, in order.</summary>
     public static class SceneManager
     {
         public static Scene GetActiveScene() => new Scene { buildIndex = Host.scene, name = Host.Scenes[Host.scene].name };
 
-        public static void LoadScene(int sceneBuildIndex) => Host.pending = sceneBuildIndex;
+        public static void LoadScene(int sceneBuildIndex) => Host.pending.Enqueue(sceneBuildIndex);
         public static void LoadScene(string sceneName) => LoadScene(Host.Scenes.FindIndex(s => s.name == sceneName));
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
