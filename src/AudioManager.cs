@@ -73,9 +73,10 @@ public class AudioManager : MonoBehaviour
             return;
         }
 
-        // Every call adds another AudioSource to the camera, and s.source only ever refers to the
-        // newest one.
-        s.source = Camera.AddComponent<AudioSource>();
+        // The sound's source on the camera is made once and played again on later calls.
+        if (s.source == null || s.source.gameObject != Camera) {
+            s.source = Camera.AddComponent<AudioSource>();
+        }
 
         if (s.soundType == "Sound") {
             s.source.outputAudioMixerGroup = SoundFX;

@@ -21,12 +21,10 @@ public class ClickDetectors : MonoBehaviour
     }
 
     // Update is called once per frame
-    void FixedUpdate()
+    void Update()
     {
         
 
-        // GetKeyDown inside FixedUpdate can miss presses when no physics step runs in the frame of
-        // the press.
         if (Input.GetKeyDown(KeyCode.F))
         {
            

@@ -129,13 +129,13 @@ public class Main_Menu : MonoBehaviour
         transition.SetTrigger("Start");
         MenuLoop.Stop();
         Drums.Stop();
+        // Time.timeScale is reset in case the game was paused when loading. It comes before the
+        // wait, which would never end at time scale 0.
+        Time.timeScale = 1f;
         // The 1 s wait lets the transition animation play, matching transitionTime's default.
         yield return new WaitForSeconds(1f);
-        SceneManager.LoadScene(levelIndex);
 
         StartCoroutine(Asyncronous(levelIndex));
-        // Time.timeScale is reset in case the game was paused when loading.
-        Time.timeScale = 1f;
     }
 
     /// <summary>

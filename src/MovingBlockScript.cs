@@ -44,7 +44,7 @@ public class MovingBlockScript : MonoBehaviour
             {
                 speed = -speed;
             }
-            val -= speed;
+            val += speed;
         }
         
 

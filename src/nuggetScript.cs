@@ -57,9 +57,8 @@ public class nuggetScript : MonoBehaviour
             // player jumps onto nugget knocks it down
             GameObject.Find("Zappi").GetComponent<Player_Controller>().CoolDown = true;
             anim.SetBool("dying", true);
-            // Sends the nugget away from the attacker at twice its walk speed; this takes the sign
-            // of the attacker minus the nugget, so it moves toward the attacker's side.
-            dir = 2 * Mathf.Sign(other.transform.position.x - transform.position.x);
+            // Sends the nugget away from the attacker at twice its walk speed.
+            dir = 2 * Mathf.Sign(transform.position.x - other.transform.position.x);
             diry = 2;
             body.useGravity = false;
             StartCoroutine(waitFor());

@@ -103,15 +103,16 @@ public class Player_Controller : MonoBehaviour {
 
         }
         
-        // Doubling on key down and halving on key up keeps MoveSpeed balanced only if each press
-        // is matched by a release; 4 becomes 8, then 4 again.
-        if ((Input.GetKeyDown(KeyCode.LeftShift))||(Input.GetKeyDown(KeyCode.RightShift)) )
+        // Doubling once Shift is held and halving once it is not, as Running records, keeps
+        // MoveSpeed balanced even when a press or release came while hooked; 4 becomes 8, then 4
+        // again.
+        if (((Input.GetKey(KeyCode.LeftShift))||(Input.GetKey(KeyCode.RightShift))) && !Running)
         {
             MoveSpeed *= 2;
             Running = true;
             anims.speed *= 2;
           
-        } else if((Input.GetKeyUp(KeyCode.LeftShift))|| (Input.GetKeyUp(KeyCode.RightShift)))
+        } else if(!Input.GetKey(KeyCode.LeftShift) && !Input.GetKey(KeyCode.RightShift) && Running)
         {
             MoveSpeed /= 2;
             Running = false;
@@ -146,10 +147,12 @@ public class Player_Controller : MonoBehaviour {
 		velocity.y -= gravity * Time.deltaTime;
 
 		// Holding velocity at -2 instead of 0 keeps the controller pressed into the ground so the
-		// ground check stays true.
+		// ground check stays true. Landing also puts back the gravity that a jump held until then
+		// left at a third.
 		if(isGrounded && velocity.y < 0)
 		{
 			velocity.y = -2;
+			gravity = 30;
 		} 
 
         velocity.x = x;
@@ -306,6 +309,8 @@ public class Player_Controller : MonoBehaviour {
 
         yield return new WaitForSeconds(.5f);
 
+        // A second click on the same lock ends here, once the first has removed it.
+        if (Plug == null) yield break;
         Grapple.transform.GetChild(0).localPosition = new Vector3(0, 0, 0);
         CableStart.gameObject.SetActive(true);
         Grapple.SetActive(false);
@@ -356,7 +361,7 @@ public class Player_Controller : MonoBehaviour {
     {
 		if (Input.GetButtonDown ("Jump") && isGrounded) {
 			// If jump is released while still grounded, gravity stays at 10 until the next release
-			// in the air.
+			// in the air or the landing.
 			gravity /= 3;
 			velocity.y = Mathf.Sqrt (JumpHeight * gravity);
 		} else if (Input.GetButtonUp ("Jump") && !isGrounded) {
@@ -419,7 +424,7 @@ public class Player_Controller : MonoBehaviour {
                 restore();
             }
             hit.gameObject.GetComponent<nuggetScript>().anim.SetBool("dying", true);
-            hit.gameObject.GetComponent<nuggetScript>().dir = 2 * Mathf.Sign(transform.position.x - hit.transform.position.x);
+            hit.gameObject.GetComponent<nuggetScript>().dir = 2 * Mathf.Sign(hit.transform.position.x - transform.position.x);
             hit.gameObject.GetComponent<nuggetScript>().diry = 2;
             hit.gameObject.GetComponent<nuggetScript>().body.useGravity = false;
             StartCoroutine(hit.gameObject.GetComponent<nuggetScript>().waitFor());

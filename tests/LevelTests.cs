@@ -44,6 +44,12 @@ public class LevelTests
         float landed = p.transform.position.y;
         Seconds(1);
         Assert.Equal(landed, p.transform.position.y);
+
+        // Held until landing and let go there: the next jump is the same.
+        Do("hold Space 120");
+        Do("wait 1");
+        Do("hold Space 10");
+        Assert.Equal(Mathf.Sqrt(8 * 10) - 10 * 10 * Host.Step, p.velocity.y, 3);
     }
 
     [Fact]
@@ -172,6 +178,20 @@ public class LevelTests
         Assert.InRange(low, 0.9f, 1.1f);
         Assert.InRange(high, 3.9f, 4.1f);
         Assert.Equal(2, p.health);
+
+        // Bounds in the other order: it travels all the same.
+        var block = new GameObject("Other Block").AddComponent<MovingBlockScript>();
+        block.endPos = 3;
+        block.speed = 0.05f;
+        low = 9;
+        high = -9;
+        for (int i = 0; i < 125; i++)
+        {
+            Do("wait 1");
+            low = System.Math.Min(low, block.transform.position.y);
+            high = System.Math.Max(high, block.transform.position.y);
+        }
+        Assert.InRange(high - low, 2.9f, 3.1f);
     }
 
     [Fact]
@@ -242,6 +262,7 @@ public class LevelTests
         Do("mouse -22 3");
         Assert.Equal(-22f, p.TailEnd.transform.position.x, 2);
         Assert.Equal(3f, p.TailEnd.transform.position.y, 2);
+        Do("hold LeftShift 1");
         Do("click -23 5");
         Assert.True(p.Grapple.activeSelf && !p.CableStart.gameObject.activeSelf);
         float clicked = Time.time;
@@ -249,6 +270,9 @@ public class LevelTests
         Assert.Equal(0.5f, Time.time - clicked, 1);
         Assert.Equal(new Vector3(-23 - 0.104f, 5 - 1.6f, 0), p.transform.position);
         Assert.True(p.CableStart.gameObject.activeSelf);
+        // Shift was let go while hooked.
+        Do("wait 1");
+        Assert.Equal(4f, p.MoveSpeed);
     }
 
     [Fact]
@@ -278,6 +302,7 @@ public class LevelTests
     {
         var p = Level(-30);
         Do("wait 1");
+        Do("click -32 5");
         Do("click -32 5");
         Seconds(0.6f);
         Assert.True(Gone("Lock 1") && p.plugCount == 1 && !Get<DoorScript>("Door").isOpen);

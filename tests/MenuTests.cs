@@ -88,16 +88,19 @@ public class MenuTests
         Scene(0);
         Until(11);
         Menu.transition.triggers.Clear();
-        Time.timeScale = 0.5f;
+        Time.timeScale = 0;
         Do("hold KeypadEnter 1");
-        float pressed = Time.time;
         Assert.Equal(new[] { "Start" }, Menu.transition.triggers);
         Assert.False(Source("Drums").isPlaying || Source("DrumLoop").isPlaying);
-        Until(pressed + 0.95f);
+        Do("wait 47");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-        Until(pressed + 1.05f);
+        for (int i = 0; i < 5 && SceneManager.GetActiveScene().buildIndex == 0; i++) Host.Frame();
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(1f, Time.timeScale);
+        // Loaded once: the level's objects stay.
+        var zappi = GameObject.Find("Zappi");
+        Do("wait 1");
+        Assert.True(zappi != null);
     }
 
     [Fact]
@@ -156,12 +159,12 @@ public class MenuTests
         Assert.Same(first.SoundFX, first.Create("Drums", speaker).outputAudioMixerGroup);
 
         first.Play("Drums");
-        var older = Source("Drums");
+        var played = Source("Drums");
         first.Play("Drums");
-        Assert.NotSame(older, Source("Drums"));
-        Assert.Same(first.Camera, Source("Drums").gameObject);
+        Assert.Same(played, Source("Drums"));
+        Assert.Same(first.Camera, played.gameObject);
         first.Stop("Drums");
-        Assert.True(older.isPlaying && !Source("Drums").isPlaying);
+        Assert.False(played.isPlaying);
         first.Play("Bells");
         first.Stop("Bells");
         Assert.Equal(new[] { "nullBells", "nullBells" }, Host.Logs);
