@@ -168,13 +168,7 @@ public class LevelTests
     public void MovingBlockGoesUpAndDownAndTakesAHeart()
     {
         var p = Level(18);
-        float low = 9, high = 0;
-        for (int i = 0; i < 125; i++)
-        {
-            Do("wait 1");
-            low = System.Math.Min(low, At("Moving Block").y);
-            high = System.Math.Max(high, At("Moving Block").y);
-        }
+        var (low, high) = Travel(GameObject.Find("Moving Block").transform);
         Assert.InRange(low, 0.9f, 1.1f);
         Assert.InRange(high, 3.9f, 4.1f);
         Assert.Equal(2, p.health);
@@ -183,15 +177,21 @@ public class LevelTests
         var block = new GameObject("Other Block").AddComponent<MovingBlockScript>();
         block.endPos = 3;
         block.speed = 0.05f;
-        low = 9;
-        high = -9;
+        (low, high) = Travel(block.transform);
+        Assert.InRange(high - low, 2.9f, 3.1f);
+    }
+
+    /// <summary>The lowest and highest the block goes in 125 frames.</summary>
+    static (float low, float high) Travel(Transform block)
+    {
+        float low = 9, high = -9;
         for (int i = 0; i < 125; i++)
         {
             Do("wait 1");
-            low = System.Math.Min(low, block.transform.position.y);
-            high = System.Math.Max(high, block.transform.position.y);
+            low = System.Math.Min(low, block.position.y);
+            high = System.Math.Max(high, block.position.y);
         }
-        Assert.InRange(high - low, 2.9f, 3.1f);
+        return (low, high);
     }
 
     [Fact]
