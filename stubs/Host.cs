@@ -191,10 +191,9 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition => Host.Mouse;
 
-        static bool Held(KeyCode key) => Host.now.Contains(key);
-        public static bool GetKey(KeyCode key) => Held(key);
-        public static bool GetKeyDown(KeyCode key) => Held(key) && !Host.before.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => !Held(key) && Host.before.Contains(key);
+        public static bool GetKey(KeyCode key) => Host.now.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => GetKey(key) && !Host.before.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => !GetKey(key) && Host.before.Contains(key);
 
         /// <summary>The one button the scripts use: "Jump" is the space bar.</summary>
         static KeyCode Button(string buttonName) => buttonName == "Jump" ? KeyCode.Space : KeyCode.None;
@@ -205,7 +204,7 @@ namespace UnityEngine
 
         /// <summary>"Horizontal" is -1, 0 or 1 from the arrow keys or A and D.</summary>
         public static float GetAxis(string axisName) => axisName != "Horizontal" ? 0
-            : (Held(KeyCode.RightArrow) || Held(KeyCode.D) ? 1 : 0) - (Held(KeyCode.LeftArrow) || Held(KeyCode.A) ? 1 : 0);
+            : (GetKey(KeyCode.RightArrow) || GetKey(KeyCode.D) ? 1 : 0) - (GetKey(KeyCode.LeftArrow) || GetKey(KeyCode.A) ? 1 : 0);
     }
 
     public static class Debug
