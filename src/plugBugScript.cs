@@ -26,10 +26,8 @@ public class PlugbugScript : MonoBehaviour {
 
                 cannonBallPos = transform.GetChild(0).position;
                 Vector3 forwardVector = GameObject.Find("Zappi").transform.position - transform.position;
-                Vector3 from1 = transform.forward;
-                float angle1 = Vector3.Angle(forwardVector, from1);
                 // The ball is rotated so its left axis points at the player.
-                GameObject cannonBall = Instantiate(cannonBallPrefab, cannonBallPos, Quaternion.FromToRotation(Vector3.left, forwardVector)) as GameObject;
+                Instantiate(cannonBallPrefab, cannonBallPos, Quaternion.FromToRotation(Vector3.left, forwardVector));
                 waiting = 2;
             }
             // The countdown only runs while the player is in range, so leaving pauses the timer.

@@ -34,10 +34,6 @@ namespace UnityEngine
             new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
-        /// <summary>The angle in degrees between two directions.</summary>
-        public static float Angle(Vector3 from, Vector3 to) =>
-            (float)(Math.Acos(Math.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * 180 / Math.PI);
-
         public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
