@@ -132,8 +132,8 @@ public class Main_Menu : MonoBehaviour
         // Time.timeScale is reset in case the game was paused when loading. It comes before the
         // wait, which would never end at time scale 0.
         Time.timeScale = 1f;
-        // The 1 s wait lets the transition animation play, matching transitionTime's default.
-        yield return new WaitForSeconds(1f);
+        // The wait lets the transition animation play.
+        yield return new WaitForSeconds(transitionTime);
 
         StartCoroutine(Asyncronous(levelIndex));
     }
