@@ -95,9 +95,9 @@ public class Main_Menu : MonoBehaviour
     }
 
     public void SetRes(int index) {
-        Resolution res1 = res[index];
+        Resolution resolution = res[index];
         // The current fullscreen state is kept when the resolution changes.
-        Screen.SetResolution(res1.width, res1.height, Screen.fullScreen);
+        Screen.SetResolution(resolution.width, resolution.height, Screen.fullScreen);
     }
 
     public void SetFullScreen(bool isFull) {
@@ -135,7 +135,7 @@ public class Main_Menu : MonoBehaviour
         // The wait lets the transition animation play.
         yield return new WaitForSeconds(transitionTime);
 
-        StartCoroutine(Asyncronous(levelIndex));
+        StartCoroutine(LoadAsynchronously(levelIndex));
     }
 
     /// <summary>
@@ -162,7 +162,7 @@ public class Main_Menu : MonoBehaviour
     }
 
 
-    IEnumerator Asyncronous(int sceneIndex){
+    IEnumerator LoadAsynchronously(int sceneIndex){
         AsyncOperation operation = SceneManager.LoadSceneAsync(sceneIndex);
 
         while (!operation.isDone) {
