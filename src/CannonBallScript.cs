@@ -5,7 +5,7 @@ public class CannonBallScript : MonoBehaviour
     /// <summary>
     /// Lifetime in seconds; the ball is destroyed once this runs out even if it hits nothing.
     /// </summary>
-    float reset = 3.0f;
+    float lifetime = 3.0f;
     private float cannonBallSpeed = -3.0f;
     private GameObject Cannon;
     public Transform respawn;
@@ -36,8 +36,8 @@ public class CannonBallScript : MonoBehaviour
         // speed depends on both.
         transform.position += dir * Time.deltaTime;
         transform.Translate(cannonBallSpeed * Time.deltaTime, 0, 0);
-        reset = reset - Time.deltaTime;
-        if (reset <= 0.0f)
+        lifetime = lifetime - Time.deltaTime;
+        if (lifetime <= 0.0f)
         {
             
             Destroy(gameObject);
